@@ -34,7 +34,9 @@ namespace Clients.Configuration.Clients
             try
             {
                 // A new client is built and disposed on every call, including cache hits.
-                using var client = GetRestClient(BaseUrl);
+                // CONFIGURATION_SERVICE_URL, when set, takes the place of the fixed address.
+                using var client = GetRestClient(
+                    Environment.GetEnvironmentVariable("CONFIGURATION_SERVICE_URL") ?? BaseUrl);
                 var request = new RestRequest
                 {
                     Resource = string.Format(TerminalPath, terminalGroupId, terminalId),
