@@ -35,12 +35,7 @@ namespace Clients.General.Extensions
             {
                 // A failure is not kept, so the next call asks the server again.
                 appCache.Remove(key);
-                logger.Error(
-                    response.ErrorException,
-                    "Request {Uri} failed with {StatusCode}: {ErrorMessage}",
-                    key,
-                    response.StatusCode,
-                    response.ErrorMessage);
+                logger.Error(response.ErrorException, "Request {Uri} failed with {StatusCode}", key, response.StatusCode);
             }
             return response;
         }
