@@ -55,12 +55,11 @@ namespace Clients.Configuration.Clients
                 // Failures never throw to the caller. They come back as a response carrying the
                 // exception and its message.
                 _logger.Error(ex, "An error occurred while getting terminal: {ErrorMessage}", ex.Message);
-                var response = new RestResponse<TerminalDTO>
+                return new RestResponse<TerminalDTO>
                 {
                     ErrorException = ex,
                     ErrorMessage = ex.Message
                 };
-                return response;
             }
         }
 
@@ -72,8 +71,7 @@ namespace Clients.Configuration.Clients
             {
                 MaxTimeout = -1
             };
-            var restClient = new RestClient(clientOptions).UseNewtonsoftJson();
-            return restClient;
+            return new RestClient(clientOptions).UseNewtonsoftJson();
         }
     }
 }
