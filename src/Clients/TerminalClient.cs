@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Clients.Configuration.Models;
 using Clients.General.Extensions;
 using LazyCache;
@@ -65,11 +66,10 @@ namespace Clients.Configuration.Clients
 
         private RestClient GetRestClient(string server)
         {
-            // MaxTimeout of -1 sets no client timeout, so a call can wait as long as the server
-            // takes.
+            // No client timeout, so a call can wait as long as the server takes.
             var clientOptions = new RestClientOptions(server)
             {
-                MaxTimeout = -1
+                MaxTimeout = Timeout.Infinite
             };
             return new RestClient(clientOptions).UseNewtonsoftJson();
         }
